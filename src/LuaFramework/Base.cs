@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// The base of the game's behaviours.
+public class Base : MonoBehaviour
+{
+}

@@ -1,0 +1,22 @@
+using System.IO;
+using LuaInterface;
+using UnityEngine;
+
+// The game's managers keep static state, so the tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+// A Lua state bound as the start binds it, with its own folder for persistent data.
+public abstract class LuaTest : System.IDisposable
+{
+	protected readonly LuaState lua = new LuaState();
+
+	protected LuaTest()
+	{
+		Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
+		LuaBinder.Bind(lua);
+	}
+
+	protected object Eval(string chunk) => lua.DoString(chunk)[0];
+
+	public virtual void Dispose() => lua.Dispose();
+}
