@@ -9,4 +9,20 @@ LocalData.CleanLocalData()
 print("gold after CleanLocalData:", LocalData.Get_Item("gold"))
 print("LocalData.New(1):", pcall(LocalData.New, 1))
 
+local panel = gameObjManager:CreateGameObjFromShareBundle("Panel", uiRoot)
+local button = gameObjManager:CreateGameObjFromShareBundle("Button", uiRoot)
+print("share bundle:", panel, button)
+local Ctrl = {name = "MainPanel"}
+function Ctrl:OnClick(go)
+	print("onClick:", self.name, go)
+end
+uiListener:Init(Ctrl, "MainPanel")
+uiListener:AddEventListener(button, Ctrl.OnClick, "onClick")
+gameObjManager:CreateGameObjFromBundle("Hero", uiRoot, "hero param", function(param, go)
+	print("CreateGameObjFromBundle:", param, go)
+end)
+gameObjManager:LoadPrefab("Hero", 42, function(param, prefab)
+	print("LoadPrefab:", param, prefab)
+end)
+
 quit = true
