@@ -1,4 +1,5 @@
 -- Calls the game's jobs from Lua and prints what they give.
+local port = 9000 -- the game server: socat echoing on loopback (see README)
 local LocalData = LuaFramework.LocalData
 LocalData.SetDataKey("player1")
 print("gold before:", LocalData.Get_Item("gold"))
@@ -25,4 +26,29 @@ gameObjManager:LoadPrefab("Hero", 42, function(param, prefab)
 	print("LoadPrefab:", param, prefab)
 end)
 
-quit = true
+-- Socket 1 to the server: heartbeats, answered when they echo back, and one message.
+local Connect, HeartBeat, Hello = 101, 104, 1000
+local gotHeartBeat, gotHello = false, false
+Network = {}
+function Network.Start()
+	networkManager:SendConnect(1, "127.0.0.1", port)
+end
+function Network.OnSocket(id, protocol, data)
+	print("OnSocket:", id, protocol, data)
+	if protocol == Connect then
+		networkManager:NeedSendAndRecieveHeartPackage(id)
+		networkManager:SendMyMessage(id, Hello, "hello")
+	elseif protocol == HeartBeat then
+		LuaFramework.NetworkManager.ReceiveResponseHeartPackage(id)
+		gotHeartBeat = true
+	elseif protocol == Hello then
+		gotHello = true
+	else -- Exception or Disconnect
+		quit = true
+	end
+	if gotHeartBeat and gotHello then
+		networkManager:Unload()
+		quit = true
+	end
+end
+networkManager:OnInit()

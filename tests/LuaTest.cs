@@ -5,13 +5,14 @@ using UnityEngine;
 // The game's managers keep static state, so the tests run one at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
-// A Lua state bound as the start binds it, with its own folder for persistent data.
+// A Lua state bound as the start binds it, an empty scene, and a folder of its own for persistent data.
 public abstract class LuaTest : System.IDisposable
 {
 	protected readonly LuaState lua = new LuaState();
 
 	protected LuaTest()
 	{
+		GameObject.live.Clear();
 		Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
 		LuaBinder.Bind(lua);
 	}
